@@ -158,7 +158,7 @@ public class GangsterTests {
 	}
 
 	[Fact]
-	public void ADeathPaysTalliesAndPlaysDyingOnce(){
+	public void ADeathPaysTalliesAndPlaysTheDyingSounds(){
 		GangsterS g=Round(1,1)[0];
 		Kill(g);
 		Seconds(0.05f);
@@ -168,6 +168,7 @@ public class GangsterTests {
 		Assert.True(QDT.qdt.bHeadShot);
 		Assert.Equal(25,PlayerRManager.player.coins);
 		Assert.Equal(25,GameManagerR.rewardCoins);
+		Assert.Equal(25,QDT.qdt.coins);
 		Assert.Equal("GangstersDeath",g.gameObject.tag);
 		Assert.Null(g.GetComponent<NavMeshAgent>());
 		Assert.Equal(new AudioClip[]{sounds.nice,sounds.moneyTake,sounds.gDie},Audio(sounds).oneShotsPlayed.GetRange(4,3));
