@@ -16,10 +16,13 @@ public class Program {
 		while(OverUI.overUIScript.shownOver<0 && Time.time<600){
 			Host.Step(1/30f);
 			GameObject[] live=GameObject.FindGameObjectsWithTag("Gangsters");
+			bool print=Time.time>=nextPrint;
 			string states="";
 			foreach(GameObject go in live){
 				GangsterS g=go.GetComponent<GangsterS>();
-				states+=" "+g.gState;
+				if(print){
+					states+=" "+g.gState;
+				}
 				// The reload clip's animation event, 2 s into each Reload.
 				if(g.gState!=GangsterStateS.Reload){
 					reloadStart.Remove(g);
@@ -29,7 +32,7 @@ public class Program {
 					go.SendMessage("ReloadComplete");
 				}
 			}
-			if(Time.time>=nextPrint){
+			if(print){
 				Debug.Log(Time.time.ToString("0.0")+"s blood "+PlayerRManager.player.blood.ToString("0.0")+", coins "+PlayerRManager.player.coins
 					+", kills "+GangsterManagerS.gCountKilled_DefaultMode+"/"+GangsterManagerS.gCountOneLevel_DefaultMode+":"+states);
 				nextPrint+=2;
@@ -77,8 +80,9 @@ public class Program {
 
 		GameObject player=Make("Player","Player",null,0,0,0);
 		player.AddComponent<PlayerRManager>();
-		player.AddComponent<BoxCollider>().size=new Vector3(1,2,1);
-		player.GetComponent<BoxCollider>().center=new Vector3(0,1,0);
+		BoxCollider body=player.AddComponent<BoxCollider>();
+		body.size=new Vector3(1,2,1);
+		body.center=new Vector3(0,1,0);
 		Make("TowardTo","TowardTo",player.transform,0,1.5f,0);
 		Make("GangstersPoint","GangstersPoint0",null,-8,0,20);
 		Make("GangstersPoint","GangstersPoint0",null,0,0,22);
