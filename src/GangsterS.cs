@@ -290,8 +290,10 @@ public class GangsterS : MonoBehaviour {
 					break;
 				case GangsterStateS.FindingPlayer:
 					if(gFindingPlayer==FINDINGPLAYER.None){
+						// A top gunman gives up his fighting slot while he waits ready.
 						if(bTop){
 							gState=GangsterStateS.ReadyFight; 
+							hasFightingGCount--;
 						}else{
 							gFindingPlayer=(FINDINGPLAYER)(Random.Range(1,2));
 						}
@@ -355,7 +357,7 @@ public class GangsterS : MonoBehaviour {
 			if(PlayUI.playUIScript.bHide){
 				return;
 			}
-			FindPlayer();
+			bShootPlayer=FindPlayer();
 			//Play fire effect
 			fireEffect.transform.position=shootPos.position;
 			fireEffect.transform.rotation=shootPos.rotation;
@@ -363,9 +365,10 @@ public class GangsterS : MonoBehaviour {
 			if(playerObj==null){
 				playerObj=GameObject.FindGameObjectWithTag("Player");
 			}
-			// A hit applies damage and draws the tracer straight at the player. A miss offsets the
-			// tracer 1.2 to 2 units up or down and left or right.
-			if(Random.value<=hitPlayRandom){
+			// A hit, which needs a clear line to the player, applies damage and draws the tracer
+			// straight at the player. A miss offsets the tracer 1.2 to 2 units up or down and left
+			// or right.
+			if(bShootPlayer && Random.value<=hitPlayRandom){
 				playerObj.SendMessage("ApplyDamage",attackforce, SendMessageOptions.DontRequireReceiver);
 				Instantiate(GamePlayR.gameRes.lineEf,fireEffectParticleSystem.transform.position,Quaternion.LookRotation(-fireEffectParticleSystem.transform.position+towardPlayer.position));
 			}else{
@@ -563,8 +566,12 @@ public class GangsterS : MonoBehaviour {
 			if(crossFireState==CrossFireState.None){
 				crossFireState=CrossFireState.CrossFire;
 			}
-			// A gunman who is hit has a one-in-two chance to start fighting at once.
+			// A gunman who is hit has a one-in-two chance to start fighting at once. He takes a
+			// fighting slot unless he holds one already, reloading or searching.
 			if(gState!=GangsterStateS.Fighting && Random.value>0.5f){
+				if(gState!=GangsterStateS.Reload && gState!=GangsterStateS.FindingPlayer){
+					hasFightingGCount++;
+				}
 				gState=GangsterStateS.Fighting;
 			}
 			hitedCount++;
@@ -622,8 +629,8 @@ public class GangsterS : MonoBehaviour {
 					man=null;
 			}
 			// The slot in the fighting or ready counters is released before the state becomes Die.
-			// Otherwise the counts would never drop.
-			if(gState==GangsterStateS.Fighting || gState==GangsterStateS.Reload){
+			// Otherwise the counts would never drop. A searching fighter still holds his slot.
+			if(gState==GangsterStateS.Fighting || gState==GangsterStateS.Reload || gState==GangsterStateS.FindingPlayer){
 				hasFightingGCount--;
 			}else if(gState==GangsterStateS.ReadyFight){
 				hasReadyFightGCount--;

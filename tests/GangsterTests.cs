@@ -227,7 +227,7 @@ public class GangsterTests {
 	}
 
 	[Fact]
-	public void ADeathFreesTheFightingSlotForAGunmanWaitingReady(){
+	public void ADeathFreesTheFightingSlotThatAHitOrSearchingFighterHolds(){
 		GangsterS[] gs=Round(1,1);
 		GangsterS.crossFireState=CrossFireState.CrossFire;
 		Seconds(10);
@@ -236,6 +236,24 @@ public class GangsterTests {
 		Kill(gs[0]);
 		Seconds(0.05f);
 		Assert.Equal(1,Count(GangsterStateS.Fighting));
+		// The hit gunman fights behind the wall, so the others hide, and he dies searching;
+		// one of them then takes his slot.
+		gs=Round(1,3);
+		gs[3].ApplyDamage(false);
+		Seconds(2);
+		Assert.Equal(GangsterStateS.FindingPlayer,gs[3].gState);
+		Assert.Equal(3,Count(GangsterStateS.Hide));
+		while(gs[3].gState!=GangsterStateS.Die){
+			gs[3].Killed(true);
+		}
+		Seconds(10);
+		Assert.Equal(2,Count(GangsterStateS.ReadyFight));
+		// A top gunman who loses sight waits ready without his slot, and takes it back.
+		gs=Round(1,3);
+		gs[3].bTop=true;
+		gs[3].ApplyDamage(false);
+		Seconds(10);
+		Assert.NotEqual(GangsterStateS.ReadyFight,gs[3].gState);
 	}
 
 	[Fact]
