@@ -383,7 +383,7 @@ public class GangsterS : MonoBehaviour {
 				}else{
 					tpp.x+=Random.Range(-2f,-1.2f);
 				}
-				Transform tf=Instantiate(GamePlayR.gameRes.lineEf,fireEffectParticleSystem.transform.position,Quaternion.LookRotation(-fireEffectParticleSystem.transform.position+tpp)) as Transform;
+				Instantiate(GamePlayR.gameRes.lineEf,fireEffectParticleSystem.transform.position,Quaternion.LookRotation(-fireEffectParticleSystem.transform.position+tpp));
 			}
 			bulletsPerClip--;
 			beginShootTime=Time.time;
@@ -581,9 +581,7 @@ public class GangsterS : MonoBehaviour {
 	
 	protected void RoleDIe()
 	{
-		int rewards = 0;
-		
-		rewards = NumericalZombieModeManager.rewardCoins(hitedCount);
+		int rewards = NumericalZombieModeManager.rewardCoins(hitedCount);
 		
 		GameManagerR.rewardCoins += rewards;
 		
