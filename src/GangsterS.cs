@@ -285,7 +285,7 @@ public class GangsterS : MonoBehaviour {
 					// None after the first pass.
 					if(gDie==DIE.None){
 						gDie=(DIE)(Random.Range(1,6));
-						PlayDie2();
+						PlayDie();
 					}
 					break;
 				case GangsterStateS.FindingPlayer:
@@ -579,7 +579,7 @@ public class GangsterS : MonoBehaviour {
 		}
 	}
 	
-	protected void RoleDIe()
+	protected void RoleDie()
 	{
 		int rewards = NumericalZombieModeManager.rewardCoins(hitedCount);
 		
@@ -613,7 +613,7 @@ public class GangsterS : MonoBehaviour {
 			}
 			GameSoundResPlayR.gameSoundResPlayR.PlayMoneyTake();
 		
-			RoleDIe();
+			RoleDie();
 			
 			GangsterManagerS.gCountKilled_DefaultMode++;
 			
@@ -754,7 +754,7 @@ public class GangsterS : MonoBehaviour {
 		}
 		gReload=RELOAD.None;
 	}
-	void PlayDie2(){
+	void PlayDie(){
 		switch(gDie){
 				case DIE.die_crouch:
 					SendMessage("playAnimByName","die_crouch", SendMessageOptions.DontRequireReceiver);
