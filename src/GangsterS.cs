@@ -108,45 +108,45 @@ public class GangsterS : MonoBehaviour {
 		man=GetComponent<NavMeshAgent>();
 		
 		BfTexture();
-		int rl = GangsterManagerS.curSelectLevel;
+		int level = GangsterManagerS.curSelectLevel;
 		// A lower defense means less damage taken per hit. The floor is 0.2. For example, level 10
-		// gives t=0.5 and defense in [0.5,1.1); level 16 and above stay at 0.2.
-		float t=(1-0.05f*rl);
-		if(t<0.2f){
-			t=0.2f;
+		// gives minDefense=0.5 and defense in [0.5,1.1); level 16 and above stay at 0.2.
+		float minDefense=(1-0.05f*level);
+		if(minDefense<0.2f){
+			minDefense=0.2f;
 		}
-		defense=Random.Range(t,1.1f);
-		if(rl<=2){
+		defense=Random.Range(minDefense,1.1f);
+		if(level<=2){
 			defense=1;
 		}
 		// This sets the chance to choose a moving fight stance. It caps at 0.5 from level 20;
 		// level 5 gives a roll in [0.1,0.2).
-		moveFight=rl*0.02f+0.1f;
+		moveFight=level*0.02f+0.1f;
 		if(moveFight>0.5f){
 			moveFight=0.5f;
 		}
 		moveFight=Random.Range(0.1f,moveFight);
 		
-		moveToMoveFight=rl*0.05f+0.1f;
+		moveToMoveFight=level*0.05f+0.1f;
 		if(moveToMoveFight>=0.8f){
 			moveToMoveFight=0.8f;
 		}
 		moveToMoveFight=Random.Range(0.1f,moveToMoveFight);
 		
 		float min=5;
-		if(rl<=2){
+		if(level<=2){
 			min=2.5f;
 		}
 		// Damage dealt to the player caps at 45. For example, level 10 gives 7, so the roll is in
 		// [5,7). Levels up to 2 use the lower floor of 2.5.
-		attackforce=rl*0.2f+min;
+		attackforce=level*0.2f+min;
 		if(attackforce>45){
 			attackforce=45;
 		}
 		attackforce=Random.Range(min,attackforce);
 		
 		// Hit chance per shot, capped at 0.8 from about level 24 on.
-		hitPlayRandom=0.45f+rl*0.015f;
+		hitPlayRandom=0.45f+level*0.015f;
 		if(hitPlayRandom>0.8f){
 			hitPlayRandom=0.8f;
 		}
