@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The start: the host's part for one round of the default mode on map 0, with the stand-in for the
-/// Unity engine. Arguments: level and random seed.
+/// Plays one round of the default mode on map 0 as the host would, with the stand-in for the Unity
+/// engine. Arguments: level and random seed.
 /// </summary>
 public class Program {
 	public static void Main(string[] args){

@@ -5,7 +5,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization=true)]
 
 /// <summary>
-/// The gunman's jobs in the example's scene, with frames stepped by the engine stand-in.
+/// What the gunman does in the example's scene, with frames stepped by the engine stand-in.
 /// </summary>
 public class GangsterTests {
 	// The example's scene on this level, stepped until the first wave has started.
